@@ -1,0 +1,4 @@
+public class GlobalFlag : SavableSingleton<GlobalFlag>
+{
+    public bool debugFlag;
+}
