@@ -46,10 +46,8 @@ public static class Scenes
             Prefab(name, Make(name)).AddComponent<SpriteRenderer>();
         }
         ((GameObject)Resources.Load("Prefabs/coin")).AddComponent<coin>();
-        foreach (string name in new[] { "unlockText", "rewardText" })
-        {
-            Prefab(name, Make(name)).AddComponent<Text>();
-        }
+        Prefab("unlockText", Make("unlockText")).AddComponent<Text>();
+        Prefab("rewardText", Make("rewardText")).AddComponent<Text>().text = "900";
         foreach (string name in new[] { "coin_anim1", "coin_anim10", "breakEffect", "update", "Black", "Pause", "resultCoin", "dmClearText" })
         {
             Prefab(name, Make(name));

@@ -278,7 +278,7 @@ public class Master : MonoBehaviour
         int charaScore = score;
         if (SavableSingleton<PlayerData>.Instance.charaNo == 29)
         {
-            charaScore = Mathf.FloorToInt(score * 1.05f);
+            charaScore = score * 105 / 100;
         }
         else if (SavableSingleton<PlayerData>.Instance.charaNo == 74)
         {

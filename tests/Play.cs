@@ -39,6 +39,39 @@ public class Play : IDisposable
         typeof(SavableSingleton<GlobalFlag>).GetField("instance", BindingFlags.NonPublic | BindingFlags.Static).SetValue(null, null);
     }
 
+    // As if the program were started again in the same folder, at the game scene.
+    public void Restart()
+    {
+        Forget();
+        Application.LoadLevel("game");
+        Frames(2);
+    }
+
+    public void Frames(int n)
+    {
+        for (int i = 0; i < n; i++)
+        {
+            Application.RunFrame();
+        }
+    }
+
+    // Runs frames until the condition holds, at most max of them.
+    public void Until(Func<bool> condition, int max = 2000)
+    {
+        for (int i = 0; !condition(); i++)
+        {
+            Assert.True(i < max, "not reached in " + max + " frames");
+            Application.RunFrame();
+        }
+    }
+
+    // Lets the game run without a tap until the result screen is up.
+    public void ToResult()
+    {
+        Until(() => GameObject.Find("Result(Clone)") != null);
+        Frames(1);
+    }
+
     public void Do(string command)
     {
         Assert.True(Program.Run(command.Split(' ')), command);
@@ -58,6 +91,26 @@ public class Play : IDisposable
     public static T Field<T>(object target, string name)
     {
         return (T)target.GetType().GetField(name, BindingFlags.NonPublic | BindingFlags.Instance).GetValue(target);
+    }
+
+    public static void SetField(object target, string name, object value)
+    {
+        target.GetType().GetField(name, BindingFlags.NonPublic | BindingFlags.Instance).SetValue(target, value);
+    }
+
+    public static object Call(object target, string name, params object[] args)
+    {
+        return target.GetType().GetMethod(name, BindingFlags.NonPublic | BindingFlags.Instance).Invoke(target, args);
+    }
+
+    public static PlayerData Data
+    {
+        get { return SavableSingleton<PlayerData>.Instance; }
+    }
+
+    public static string Today
+    {
+        get { return DateTime.Today.ToString("d"); }
     }
 
     public static chara[] Charas()
