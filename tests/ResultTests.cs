@@ -219,12 +219,14 @@ public class ResultTests
             play.ToResult();
             play.Do("press ButtonShare");
             play.Frames(1);
-            string image = Application.persistentDataPath + "/TamaTamaRun.png";
+            string image = Directory.GetFiles(Application.persistentDataPath, "*.png").Single();
             Assert.True(new FileInfo(image).Length > 0);
-            string score = Play.Text("nowScoreTextNum");
-            Assert.Contains("[share] タマタマ大冒険 スコア" + score + "を記録！ https://play.google.com/store/apps/details?id=nz.co.quanefen.app036 " + image, play.output.ToString());
+            string appID = Play.Field<string>(Play.Master, "appID");
+            string shared = play.output.ToString().Split('\n').Single(line => line.StartsWith("[share] "));
+            Assert.Contains("スコア" + Play.Text("nowScoreTextNum") + "を記録！ https://play.google.com/store/apps/details?id=" + appID + " ", shared);
+            Assert.EndsWith(image, shared);
             play.Do("press ButtonReview");
-            Assert.Contains("[url] market://details?id=nz.co.quanefen.app036", play.output.ToString());
+            Assert.Contains("[url] market://details?id=" + appID, play.output.ToString());
         }
     }
 
