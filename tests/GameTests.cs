@@ -170,17 +170,9 @@ public class GameTests
             Play.SetField(Play.Master, "testWave", 5);
             play.Frames(2);
             chara c = Play.Charas()[0];
-            play.Until(() =>
-            {
-                play.Bot(1);
-                return c.getWarpFlag();
-            });
+            play.BotUntil(() => c.getWarpFlag());
             Assert.Equal(new[] { 2, 12, 6 }, new[] { c.getPanelIndex(), c.getIndexY(), c.getIndexX() });
-            play.Until(() =>
-            {
-                play.Bot(1);
-                return !c.getWarpFlag();
-            });
+            play.BotUntil(() => !c.getWarpFlag());
             Assert.Equal(new[] { 2, 13, 2 }, new[] { c.getPanelIndex(), c.getIndexY(), c.getIndexX() });
             Assert.Equal(-3.84f + 0.64f * 2, c.transform.position.x, 3);
         }
@@ -194,19 +186,11 @@ public class GameTests
             Play.SetField(Play.Master, "testWave", 4);
             play.Frames(2);
             chara first = Play.Charas()[0];
-            play.Until(() =>
-            {
-                play.Bot(1);
-                return first == null;
-            });
+            play.BotUntil(() => first == null);
             play.Bot(1);
             chara[] split = Play.Charas();
             Assert.Equal(new[] { 5, 7 }, split.Select(c => c.getIndexX()).OrderBy(x => x));
-            play.Until(() =>
-            {
-                play.Bot(1);
-                return split.Any(c => c == null);
-            });
+            play.BotUntil(() => split.Any(c => c == null));
             chara[] left = Play.Charas();
             Assert.Single(left);
             Assert.Equal(new[] { 2, 23, 6 }, new[] { left[0].getPanelIndex(), left[0].getIndexY(), left[0].getIndexX() });

@@ -49,10 +49,7 @@ public class Play : IDisposable
 
     public void Frames(int n)
     {
-        for (int i = 0; i < n; i++)
-        {
-            Application.RunFrame();
-        }
+        Do("wait " + n);
     }
 
     // Runs frames until the condition holds, at most max of them.
@@ -63,6 +60,16 @@ public class Play : IDisposable
             Assert.True(i < max, "not reached in " + max + " frames");
             Application.RunFrame();
         }
+    }
+
+    // Lets the bot play until the condition holds.
+    public void BotUntil(Func<bool> condition)
+    {
+        Until(() =>
+        {
+            Bot(1);
+            return condition();
+        });
     }
 
     // Lets the game run without a tap until the result screen is up.
