@@ -174,7 +174,7 @@ public class Master : MonoBehaviour
         SingletonMonoBehaviour<AudioManager>.Instance.PlayBGM("bgm_stage");
 
         // データが無い場合は作る
-        if (SavableSingleton<PlayerData>.Instance.highScore == 0)
+        if (SavableSingleton<PlayerData>.Instance.charaNo == 0)
         {
             Debug.Log("first data set");
             SavableSingleton<PlayerData>.Instance.highScore = 0;
@@ -1676,7 +1676,7 @@ public class Master : MonoBehaviour
             {
                 bgColorCount = 0;
                 bgColorIndex++;
-                if (bgColorIndex > 4)
+                if (bgColorIndex > 3)
                 {
                     bgColorIndex = 0;
                 }
@@ -1941,9 +1941,9 @@ public class Master : MonoBehaviour
                                                 // A bomb clears every block in this line parent.
                                                 // Each cleared block scores 1, and its cell is
                                                 // negated like a normal hit.
-                                                for (int i = minIndexY; i < maxIndexY; i++)
+                                                for (int i = minIndexY; i <= maxIndexY; i++)
                                                 {
-                                                    for (int m = minIndexX; m < maxIndexX; m++)
+                                                    for (int m = minIndexX; m <= maxIndexX; m++)
                                                     {
                                                         GameObject block = GameObject.Find("block" + _obj.getPanelIndex() + "_" + i + "_" + m);
                                                         if (block != null)
@@ -2646,13 +2646,14 @@ public class Master : MonoBehaviour
         long filesize = 0;
 
         float time = 0f;
-        // Waits a frame at a time until the screenshot file has a length before sharing.
-        while (filesize == 0)
+        // Waits a frame at a time until the screenshot file has a length, at most 5 s, before sharing.
+        while (filesize == 0 && time < 5f)
         {
             yield return null;
+            time += Time.deltaTime;
 
             FileInfo fi = new FileInfo(imagePath);
-            if (fi != null)
+            if (fi.Exists)
             {
                 filesize = fi.Length;
             }

@@ -104,6 +104,7 @@ public class chara : MonoBehaviour {
 				alpCol.a -= 0.1f ;
 				if (alpCol.a <= 0.0f) {
 					alpCol.a = 0.0f ;
+					spri.color = alpCol ;
 					warpCase = 1 ;
 					panelIndex = panelIndexWarp ;
 					indexX = indexXWarp ;
@@ -120,6 +121,7 @@ public class chara : MonoBehaviour {
 				alpCol.a += 0.05f ;
 				if (alpCol.a >= 1.0f) {
 					alpCol.a = 1.0f ;
+					spri.color = alpCol ;
 					warpFlag = false ;
 					
 				} else {

@@ -217,9 +217,14 @@ public class ResultTests
         {
             Returning();
             play.ToResult();
-            play.Do("press ButtonShare");
-            play.Frames(1);
+            GameObject.Find("ButtonShare(Clone)").GetComponent<UnityEngine.UI.Button>().onClick.Invoke();
             string image = Directory.GetFiles(Application.persistentDataPath, "*.png").Single();
+            // On a phone the screenshot is written some frames later: the share waits for it.
+            File.Delete(image);
+            play.Frames(3);
+            Assert.DoesNotContain("[share] ", play.output.ToString());
+            Application.CaptureScreenshot(Path.GetFileName(image));
+            play.Frames(1);
             Assert.True(new FileInfo(image).Length > 0);
             string appID = Play.Field<string>(Play.Master, "appID");
             string shared = play.output.ToString().Split('\n').Single(line => line.StartsWith("[share] "));
